@@ -122,6 +122,8 @@ public class GameController : MonoBehaviour
 
     private void StartTutorial()
     {
+        _tutorialGO = UIGameplay.instance.tutorialPanel;
+        _tutorialGO.SetActive(true);
     }
 
     private void Update()

@@ -1,0 +1,5 @@
+[System.Serializable]
+public class AudioClipRef
+{
+    public string name;
+}

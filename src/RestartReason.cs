@@ -1,0 +1,5 @@
+public enum RestartReason
+{
+    fewGold,
+    noball
+}
