@@ -37,13 +37,12 @@ public class MinaBall : BallBase
         {
             return;
         }
-        // The flag is set before the player check. A first hit on the player uses up the single
-        // explosion without dealing damage.
-        _blowOnce = true;
+        // A hit on the player is ignored and leaves the single explosion for a later hit.
         if (col.transform.root.tag == "Player")
         {
             return;
         }
+        _blowOnce = true;
         if (explosion)
         {
             Instantiate<GameObject>(explosion, transform.position, Quaternion.identity);
