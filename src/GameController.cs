@@ -203,14 +203,14 @@ public class GameController : MonoBehaviour
         set { _money = value; }
     }
 
-    public void Respawn(GameObject gameObject, float p)
+    public void Respawn(GameObject gameObject, float delay)
     {
-        StartCoroutine(_Respawn(gameObject, p));
+        StartCoroutine(_Respawn(gameObject, delay));
     }
 
-    private IEnumerator _Respawn(GameObject gameObject, float p)
+    private IEnumerator _Respawn(GameObject gameObject, float delay)
     {
-        yield return new WaitForSeconds(p);
+        yield return new WaitForSeconds(delay);
         gameObject.SetActive(true);
     }
 }

@@ -144,7 +144,7 @@ public class OH : MonoBehaviour
         get { return PlayerPrefs.GetInt("levelDone", 0); }
     }
 
-    public void LevelDone(int id, float pp)
+    public void LevelDone(int id, float score)
     {
         string eventName = "levelDone";
         Dictionary<string, object> eventData = new Dictionary<string, object>();
@@ -155,9 +155,9 @@ public class OH : MonoBehaviour
         PlayerPrefs.SetInt("levelDone", Mathf.Max(maxLevel, id));
         // A missing key reads 0, so the first positive score is always stored.
         float bestScore = PlayerPrefs.GetFloat("levelScore" + id);
-        if (bestScore < pp)
+        if (bestScore < score)
         {
-            PlayerPrefs.SetFloat("levelScore" + id, pp);
+            PlayerPrefs.SetFloat("levelScore" + id, score);
         }
     }
 
