@@ -107,8 +107,7 @@ public class GameController : MonoBehaviour
         // Sorting by z makes index 0 the earliest checkpoint. A scene with no Respawn objects
         // throws at respawns[0].
         System.Array.Sort<GameObject>(respawns, new System.Comparison<GameObject>(Compare));
-        Transform spawnPoint = null;
-        spawnPoint = respawns[0].transform;
+        Transform spawnPoint = respawns[0].transform;
         cam = GameObject.FindGameObjectWithTag("FPSCamera").GetComponentInChildren<CameraFPS>();
         GameObject playerObject = Instantiate<GameObject>(playerPrefab, spawnPoint.position, spawnPoint.rotation);
         playerScript = playerObject.GetComponentInChildren<PlayerMove>();
@@ -161,8 +160,7 @@ public class GameController : MonoBehaviour
 
     private int Compare(GameObject x, GameObject y)
     {
-        Vector3 position = x.transform.position;
-        return position.z.CompareTo(y.transform.position.z);
+        return x.transform.position.z.CompareTo(y.transform.position.z);
     }
 
     public void Revive()

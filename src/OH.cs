@@ -146,10 +146,9 @@ public class OH : MonoBehaviour
 
     public void LevelDone(int id, float score)
     {
-        string eventName = "levelDone";
         Dictionary<string, object> eventData = new Dictionary<string, object>();
         eventData.Add("level", id);
-        UnityEngine.Analytics.Analytics.CustomEvent(eventName, eventData);
+        UnityEngine.Analytics.Analytics.CustomEvent("levelDone", eventData);
         Steamworks.SteamUserStats.SetAchievement("Level" + id);
         // Max keeps replays of earlier levels from lowering progress.
         PlayerPrefs.SetInt("levelDone", Mathf.Max(maxLevel, id));
@@ -198,10 +197,9 @@ public class OH : MonoBehaviour
 
     public void playLevel(int index)
     {
-        string eventName = "startLevel";
         Dictionary<string, object> eventData = new Dictionary<string, object>();
         eventData.Add("level", index);
-        UnityEngine.Analytics.Analytics.CustomEvent(eventName, eventData);
+        UnityEngine.Analytics.Analytics.CustomEvent("startLevel", eventData);
         PlayMusic();
         // Only levels up to one past the highest finished level load. The analytics event and
         // music still run when a level is refused.
