@@ -25,7 +25,7 @@ public class GameController : MonoBehaviour
         PlayerPrefs.SetInt("_tutorial", level);
         // Score is the share of coins collected: 14 of 20 gives 0.7, which passes. With zero coins
         // at start, float division gives NaN or infinity instead of throwing.
-        float score = (float)money / (float)_initialCoins;
+        float score = (float)money / _initialCoins;
         playerMoving = false;
         ShadowRunnerRecorderScript.instance.FinishRecording(true);
         cam.target = null;
@@ -106,10 +106,10 @@ public class GameController : MonoBehaviour
         GameObject[] respawns = GameObject.FindGameObjectsWithTag("Respawn");
         // Sorting by z makes index 0 the earliest checkpoint. A scene with no Respawn objects
         // throws at respawns[0].
-        System.Array.Sort<GameObject>(respawns, new System.Comparison<GameObject>(Compare));
+        System.Array.Sort(respawns, Compare);
         Transform spawnPoint = respawns[0].transform;
         cam = GameObject.FindGameObjectWithTag("FPSCamera").GetComponentInChildren<CameraFPS>();
-        GameObject playerObject = Instantiate<GameObject>(playerPrefab, spawnPoint.position, spawnPoint.rotation);
+        GameObject playerObject = Instantiate(playerPrefab, spawnPoint.position, spawnPoint.rotation);
         playerScript = playerObject.GetComponentInChildren<PlayerMove>();
         playerMoving = true;
         cam.target = playerObject.transform;
@@ -150,7 +150,7 @@ public class GameController : MonoBehaviour
     {
         cam.Dead();
         yield return new WaitForSeconds(1.5f);
-        UIGameplay.instance.ShowRestartGame((float)money / (float)_initialCoins, reason);
+        UIGameplay.instance.ShowRestartGame((float)money / _initialCoins, reason);
     }
 
     public void Restart()
@@ -170,7 +170,7 @@ public class GameController : MonoBehaviour
             return;
         }
         GameObject[] respawns = GameObject.FindGameObjectsWithTag("Respawn");
-        System.Array.Sort<GameObject>(respawns, new System.Comparison<GameObject>(Compare));
+        System.Array.Sort(respawns, Compare);
         Transform spawnPoint = null;
         // Keeps the last sorted checkpoint at or before the death distance. With checkpoints at z
         // 0, 50 and 120 and death at 80, the player spawns at 50.
@@ -186,7 +186,7 @@ public class GameController : MonoBehaviour
         {
             spawnPoint = respawns[0].transform;
         }
-        GameObject playerObject = Instantiate<GameObject>(playerPrefab, spawnPoint.position, spawnPoint.rotation);
+        GameObject playerObject = Instantiate(playerPrefab, spawnPoint.position, spawnPoint.rotation);
         playerScript = playerObject.GetComponentInChildren<PlayerMove>();
         playerMoving = true;
         PlayUI.ui.closeAll();

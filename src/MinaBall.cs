@@ -45,7 +45,7 @@ public class MinaBall : BallBase
         _blowOnce = true;
         if (explosion)
         {
-            Instantiate<GameObject>(explosion, transform.position, Quaternion.identity);
+            Instantiate(explosion, transform.position, Quaternion.identity);
         }
         // Everything within explosionRadius is attacked except colliders under a Player-tagged
         // root.
