@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// A test a job, then the rules they rest on; one class, so that they run one at a time.
+// One class, so that the tests run one at a time.
 public class GameTests
 {
     public GameTests()
